@@ -201,7 +201,6 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 	}
 

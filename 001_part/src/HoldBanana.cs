@@ -232,8 +232,7 @@ public class HoldBanana : MonoBehaviour {
 		// The round lasts 300 seconds from Awake; for example 125.4 seconds left shows as 2:5.
 		float time = 300 + startTime - Time.time;
 		float minutes = Mathf.Floor(time / 60);
-		// Rounding can give 60 seconds, so the clock may briefly show a value like 1:60.
-		float seconds = Mathf.RoundToInt(time % 60);
+		float seconds = Mathf.Floor(time % 60);
 
 		if (time <= 0) {
 			// The round ends here, in OnGUI, not in Update.

@@ -18,8 +18,8 @@ public class pickupBanana : MonoBehaviour {
 	void Update () {
 		//checks if the player is close and if he has room hand2
 		if (Vector3.Distance (transform.position, player.transform.position) < 4.0f && !(player.GetComponent<HoldBanana> ().bananahand2) && player.GetComponent<HoldBanana> ().bananahand1) {
-			// Destroy takes effect at the end of the frame, so several of the checks below can
-			// still pass in this same Update.
+			// Destroy takes effect at the end of the frame, so the first check that takes the
+			// banana ends the others.
 			Destroy (gameObject);
 			player.GetComponent<HoldBanana> ().bananahand2 = true;
 
@@ -31,7 +31,7 @@ public class pickupBanana : MonoBehaviour {
 			}
 		}
 		//same code as above but for hand1
-		if (Vector3.Distance (transform.position, player.transform.position) < 4.0f && !(player.GetComponent<HoldBanana> ().bananahand1)) {
+		else if (Vector3.Distance (transform.position, player.transform.position) < 4.0f && !(player.GetComponent<HoldBanana> ().bananahand1)) {
 			Destroy (gameObject);
 			player.GetComponent<HoldBanana> ().bananahand1 = true;
 			if (playerPlantNum == 1 && MenuScript.stealBananaRules == true){
@@ -42,7 +42,7 @@ public class pickupBanana : MonoBehaviour {
 		}
 
 		//same code as above but for other player
-		if (Vector3.Distance (transform.position, player2.transform.position) < 4.0f && !(player2.GetComponent<HoldBanana> ().bananahand2) && player2.GetComponent<HoldBanana> ().bananahand1) {
+		else if (Vector3.Distance (transform.position, player2.transform.position) < 4.0f && !(player2.GetComponent<HoldBanana> ().bananahand2) && player2.GetComponent<HoldBanana> ().bananahand1) {
 			Destroy (gameObject);
 			player2.GetComponent<HoldBanana> ().bananahand2 = true;
 			// Mirror case: player 2 taking player 1's banana scores player 1.
@@ -53,7 +53,7 @@ public class pickupBanana : MonoBehaviour {
 			}
 		}
 		//same code as above but for other player's hand1
-		if (Vector3.Distance (transform.position, player2.transform.position) < 4.0f && !(player2.GetComponent<HoldBanana> ().bananahand1)) {
+		else if (Vector3.Distance (transform.position, player2.transform.position) < 4.0f && !(player2.GetComponent<HoldBanana> ().bananahand1)) {
 			Destroy (gameObject);
 			player2.GetComponent<HoldBanana> ().bananahand1 = true;
 			if (playerPlantNum == 0 && MenuScript.stealBananaRules == true){
