@@ -259,8 +259,10 @@ namespace UnityEngine {
 		public static void LoadLevel(string name) { load = name; }
 		public static void Quit() { quit = true; }
 
-		// every object of the scene goes, then the host builds the level, then Awake runs
+		// every object of the scene goes, then the host builds the level, then Awake runs;
+		// a load asked for before is dropped
 		public static void Open(string level) {
+			load = null;
 			foreach (GameObject g in GameObject.scene.ToList()) {
 				Remove(g);
 			}
@@ -299,9 +301,7 @@ namespace UnityEngine {
 			doomed.ToList().ForEach(Remove);
 			doomed.Clear();
 			if (load != null && !quit) {
-				string level = load;
-				load = null;
-				Open(level);
+				Open(load);
 			}
 		}
 	}
