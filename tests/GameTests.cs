@@ -97,9 +97,10 @@ public class GameTests {
 
 	[Fact]
 	public void PlantingScoresAndGrowsATreeAwayFromStartsAndSpots() {
-		string[] parts = Play(Full + "press 0 R1\nscene\nstick 0 -1 0\nwait 1\nstick 0 0 0\npress 0 R1\npress 0 L1\nscene\n"
+		string[] parts = Play(Full + "press 0 R1\npress 1 R1\nscene\nstick 0 -1 0\nwait 1\nstick 0 0 0\npress 0 R1\npress 0 L1\nscene\n"
 			+ "stick 0 0 1\nwait 1\nstick 0 0 0\npress 0 L1\nwait 4\nscene\nwait 17\nscene\n").Split("> scene");
-		Assert.Contains("Too Close", parts[1]);
+		Assert.Contains("Too Close (0.00, 1.00, 0.00)", parts[1]);
+		Assert.Contains("Too Close (0.00, 1.00, 5.00)", parts[1]);
 		Assert.DoesNotContain("Growing a Tree", parts[0]);
 		Assert.Contains("Planted Banana Blaine (-6.00, -0.50, 1.00)", parts[2]);
 		Assert.Contains("Growing a Tree +10", parts[2]);

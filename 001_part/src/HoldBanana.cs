@@ -189,20 +189,20 @@ public class HoldBanana : MonoBehaviour {
 	bool checkDistanceFromTree(Vector3 point){
 		//checks the banana against the first player's origin
 		if (Vector3.Distance (point, new Vector3 (0, 0, 0)) <= 3) {
-			Vector3 pos = GameObject.Find ("First Person Controller").transform.position;
+			Vector3 pos = transform.position;
 			Instantiate (this.tooClose, pos, Quaternion.identity);
 			return false;
 		}
 		//checks the banana against second player's origin +5 on z
 		if (Vector3.Distance (point, new Vector3 (0, 0, 5)) <= 3) {
-			Vector3 pos = GameObject.Find ("First Person Controller").transform.position;
+			Vector3 pos = transform.position;
 			Instantiate (this.tooClose, pos, Quaternion.identity);
 			return false;
 		}
 		//check the banana agains all grown trees
 		foreach (Vector3 pos2 in GrownTrees) {
 			if (Vector3.Distance (point, pos2) <= 3) {
-				Vector3 pos = GameObject.Find ("First Person Controller").transform.position;
+				Vector3 pos = transform.position;
 				Instantiate (this.tooClose, pos, Quaternion.identity);
 				return false;
 			}
