@@ -47,7 +47,7 @@ public class HoldBanana : MonoBehaviour {
 	public bool gameOver;
 	private bool scoreOnce;
 	private int highscore;
-	private int score2;
+	private int winnerScore;
 	/// <summary>
 	/// Replaced in Awake by the controller chosen in the menu for this player.
 	/// </summary>
@@ -162,8 +162,8 @@ public class HoldBanana : MonoBehaviour {
 			if(OuyaSDK.OuyaInput.GetButtonUp(controllerNum, OuyaController.BUTTON_A)){
 				// highscore was read in OnGUI when the round ended, so the saved record is
 				// replaced only when beaten.
-				if(highscore < score2){
-					PlayerPrefs.SetInt("TBBHighScore", score2);
+				if(highscore < winnerScore){
+					PlayerPrefs.SetInt("TBBHighScore", winnerScore);
 					PlayerPrefs.SetString("TBBHighScoreWinnerName", winnername);
 				}
 				GrownTrees.Clear();
@@ -189,21 +189,18 @@ public class HoldBanana : MonoBehaviour {
 	bool checkDistanceFromTree(Vector3 point){
 		//checks the banana against the first player's origin
 		if (Vector3.Distance (point, new Vector3 (0, 0, 0)) <= 3) {
-			Vector3 pos = transform.position;
-			Instantiate (this.tooClose, pos, Quaternion.identity);
+			Instantiate (this.tooClose, transform.position, Quaternion.identity);
 			return false;
 		}
 		//checks the banana against second player's origin +5 on z
 		if (Vector3.Distance (point, new Vector3 (0, 0, 5)) <= 3) {
-			Vector3 pos = transform.position;
-			Instantiate (this.tooClose, pos, Quaternion.identity);
+			Instantiate (this.tooClose, transform.position, Quaternion.identity);
 			return false;
 		}
 		//check the banana agains all grown trees
-		foreach (Vector3 pos2 in GrownTrees) {
-			if (Vector3.Distance (point, pos2) <= 3) {
-				Vector3 pos = transform.position;
-				Instantiate (this.tooClose, pos, Quaternion.identity);
+		foreach (Vector3 treePosition in GrownTrees) {
+			if (Vector3.Distance (point, treePosition) <= 3) {
+				Instantiate (this.tooClose, transform.position, Quaternion.identity);
 				return false;
 			}
 		}
@@ -286,18 +283,18 @@ public class HoldBanana : MonoBehaviour {
 			OuyaController.ButtonData dataButton = OuyaController.getButtonData(OuyaController.BUTTON_A);
 			//compares scores and returns winner
 			if(player1 > player2){
-				score2 = player1;
+				winnerScore = player1;
 				winnername = "Blaine";
 				GUI.Label(new Rect(800, 500, 50, 50), "BLAINE WINS!\nPress "+dataButton.buttonName+" to return to main menu.", scorestyle2);
 			}
 			if(player2 > player1){
-				score2 = player2;
+				winnerScore = player2;
 				winnername = "Albert";
 				GUI.Label(new Rect(800, 500, 50, 50), "ALBERT WINS!\nPress "+dataButton.buttonName+" to return to main menu.", scorestyle2);
 			}
 			//scores are identical
 			if(player1 == player2){
-				score2 = player1;
+				winnerScore = player1;
 				winnername = "Both players (TIE)";
 				GUI.Label(new Rect(800, 500, 50, 50), "GAME ENDS IN A TIE!\nPress "+ dataButton.buttonName +" to return to main menu.", scorestyle2);
 			}
@@ -305,10 +302,9 @@ public class HoldBanana : MonoBehaviour {
 			// The stored record is read only once, so the "NEW HIGH SCORE" check does not reread
 			// it every frame.
 			if(!scoreOnce){
-				int playerprefscore = PlayerPrefs.GetInt("TBBHighScore");
-				highscore = playerprefscore;
+				highscore = PlayerPrefs.GetInt("TBBHighScore");
 			}
-			if(highscore < score2){
+			if(highscore < winnerScore){
 				GUI.Label(new Rect(800, 650+additionalvertGUI, 50, 50), "NEW HIGH SCORE!", scorestyle);
 			}
 			scoreOnce = true;
