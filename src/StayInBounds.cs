@@ -12,20 +12,20 @@ public class StayInBounds : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Vector3 newX = transform.position;
+		Vector3 newPosition = transform.position;
 		//checks boundaries
 		if (transform.position.x < -29.99f){
-			newX.x = -29.99f;
+			newPosition.x = -29.99f;
 		}
 		if (transform.position.x > 29.99f){
-			newX.x = 29.99f;
+			newPosition.x = 29.99f;
 		}
 		if (transform.position.z > 29.99f){
-			newX.z = 29.99f;
+			newPosition.z = 29.99f;
 		}
 		if (transform.position.z < -29.99f){
-			newX.z = -29.99f;
+			newPosition.z = -29.99f;
 		}
-		transform.position = newX;
+		transform.position = newPosition;
 	}
 }

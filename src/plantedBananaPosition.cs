@@ -7,9 +7,9 @@ public class plantedBananaPosition : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		//uses raycast from plant script to set the position close to the ground
-		Vector3 newKi = transform.position;
-		newKi.y = -0.5f;
-		transform.position = newKi;
+		Vector3 newPosition = transform.position;
+		newPosition.y = -0.5f;
+		transform.position = newPosition;
 	}
 	
 	// Update is called once per frame
