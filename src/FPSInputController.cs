@@ -9,15 +9,11 @@ public class FPSInputController : MonoBehaviour
 	private CharacterMotor motor;
 	private ControlLSmov coninfLS;
 
-	public FPSInputController()
-	{
-	}
-	
 	// Use this for initialization
 	public virtual void Awake()
 	{
-		motor = (CharacterMotor)GetComponent(typeof(CharacterMotor));
-		coninfLS = (ControlLSmov)GetComponent(typeof(ControlLSmov));
+		motor = GetComponent<CharacterMotor>();
+		coninfLS = GetComponent<ControlLSmov>();
 	}
 	
 	// Update is called once per frame
@@ -48,7 +44,4 @@ public class FPSInputController : MonoBehaviour
 		motor.inputMoveDirection = transform.rotation * directionVector;
 		motor.inputJump = Input.GetButton("Jump");
 	}
-	
-	public virtual void Main()
-	{}
 }

@@ -24,10 +24,6 @@ public class IAPScript : MonoBehaviour,
 	private const int BUTTON_L1 = 102;
 	private const int BUTTON_R1 = 103;
 
-	public IAPScript()
-	{
-	}
-
 	public virtual void Awake(){
 		//Menu
 		OuyaSDK.registerMenuAppearingListener(this);

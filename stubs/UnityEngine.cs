@@ -77,10 +77,6 @@ namespace UnityEngine {
 		public T GetComponent<T>() where T : Component {
 			return gameObject.GetComponent<T>();
 		}
-
-		public Component GetComponent(Type type) {
-			return gameObject.components.FirstOrDefault(type.IsInstanceOfType);
-		}
 	}
 
 	public class MonoBehaviour : Component {
